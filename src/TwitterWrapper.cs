@@ -1,0 +1,50 @@
+using UnityEngine;
+using Spine;
+using System.IO;
+
+public class TwitterWrapper
+{
+  public delegate Texture2D GetImageDelegate();
+  public delegate string GetLinkDelegate();
+  public delegate string GetMessageDelegate();
+
+  public static GetMessageDelegate GetMessage;
+  public static GetImageDelegate GetImage;
+  public static GetLinkDelegate GetLink;
+
+  [Button.Action]
+  public static void TweetAction(Button button, string param)
+  {
+    ShareScore(GetMessage(), GetLink(), GetImage());
+  }
+
+  /// <summary>
+  /// Writes the image to a file and sends it with the text through an ACTION_SEND intent aimed at
+  /// the Twitter app package.
+  /// </summary>
+  public static void ShareScore(string text, string url, Texture2D image)
+  {
+    text = text + " " + url;
+
+    File.WriteAllBytes(Application.persistentDataPath + "/tweet_image.png", image.EncodeToPNG());
+
+    AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+    AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+    intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+    // With the package set, the intent fails if that app is not installed, instead of showing a
+    // chooser.
+    intentObject.Call<AndroidJavaObject>("setPackage", "com.twitter.android");
+
+    AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+    AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + Application.persistentDataPath + "/tweet_image.png");
+
+    intentObject.Call<AndroidJavaObject>("setType", "*/*");
+    intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), text);
+    intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
+
+    AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+    AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+    currentActivity.Call("startActivity", intentObject);
+  }
+
+}
