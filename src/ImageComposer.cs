@@ -11,6 +11,9 @@ public class ImageComposer : BaseClass
   void Start()
   {
     instance = this;
+    TwitterWrapper.GetImage = GetImage;
+    TwitterWrapper.GetLink = () => "https://play.google.com/store/apps/details?id=" + BackBone.settings.bundle;
+    TwitterWrapper.GetMessage = () => "I scored " + VarManager.lookup["score"].lastValue + "!";
   }
 
   /// <summary>

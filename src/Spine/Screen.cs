@@ -1,0 +1,7 @@
+namespace Spine {
+	public class Screen : BaseClass {
+		public virtual void Show () {
+			gc.SetActive(true);
+		}
+	}
+}
