@@ -88,7 +88,7 @@ namespace UnityEngine {
 
 		public WWW(string url) {
 			this.url = url;
-			task = Task.Run(() => {
+			task = Task.Factory.StartNew(() => {
 				try {
 					if(url.StartsWith("file:")) {
 						bytes = File.ReadAllBytes(url.Substring(5));
@@ -103,7 +103,7 @@ namespace UnityEngine {
 				catch(Exception e) {
 					error = e.GetBaseException().Message;
 				}
-			});
+			}, TaskCreationOptions.LongRunning);
 		}
 
 		public bool isDone { get { return task.IsCompleted; } }
