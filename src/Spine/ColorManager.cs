@@ -56,6 +56,7 @@ namespace Spine {
 				current.fg1 = defaultColor.fg1;			// opacity: 50%
 				current.fg2 = defaultColor.fg2;			// opacity: 25%
 				current.fg3 = defaultColor.fg3;			// opacity: 10%
+				current.flash = defaultColor.flash;
 			}
 			else if(instance != this) {
 				Destroy(gc);
@@ -68,6 +69,7 @@ namespace Spine {
 			}
 
 			index = index % colors.Length;
+			current.flash = colors[index].flash;
 			
 			if(Application.isPlaying) {
 				current.bg1 = Color.Lerp(current.bg1, colors[index].bg1, BackBone.deltaTime * speed);
