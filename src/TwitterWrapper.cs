@@ -28,22 +28,27 @@ public class TwitterWrapper
 
     File.WriteAllBytes(Application.persistentDataPath + "/tweet_image.png", image.EncodeToPNG());
 
-    AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
-    AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+    using AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+    using AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
     intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
     // With the package set, the intent fails if that app is not installed, instead of showing a
     // chooser.
     intentObject.Call<AndroidJavaObject>("setPackage", "com.twitter.android");
 
-    AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-    AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + Application.persistentDataPath + "/tweet_image.png");
+    using AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+    using AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+
+    // Another app may read the private file only through a content URI that the intent grants it
+    // (a file URI makes startActivity throw); Plugins/Android/Share.androidlib declares the provider.
+    using AndroidJavaObject file = new AndroidJavaObject("java.io.File", Application.persistentDataPath + "/tweet_image.png");
+    using AndroidJavaClass uriClass = new AndroidJavaClass("androidx.core.content.FileProvider");
+    using AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, Application.identifier + ".share", file);
+    intentObject.Call<AndroidJavaObject>("addFlags", 1); // Intent.FLAG_GRANT_READ_URI_PERMISSION
 
     intentObject.Call<AndroidJavaObject>("setType", "*/*");
     intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), text);
     intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 
-    AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-    AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
     currentActivity.Call("startActivity", intentObject);
   }
 

@@ -36,9 +36,10 @@ public class ShareTests : GameTest {
 		Said();
 		Tap("Tweet");
 		string path = Application.persistentDataPath + "/tweet_image.png";
-		Assert.Equal("Android: startActivity android.content.Intent setAction(android.content.Intent.ACTION_SEND) setPackage(com.twitter.android) setType(*/*) "
+		Assert.Equal("Android: startActivity android.content.Intent setAction(android.content.Intent.ACTION_SEND) setPackage(com.twitter.android) addFlags(1) setType(*/*) "
 			+ "putExtra(android.content.Intent.EXTRA_TEXT, I scored 123! https://play.google.com/store/apps/details?id=YOUR_BUNDLE_ID) "
-			+ "putExtra(android.content.Intent.EXTRA_STREAM, android.net.Uri parse(file://" + path + "))\n", Said());
+			+ "putExtra(android.content.Intent.EXTRA_STREAM, androidx.core.content.FileProvider getUriForFile(com.unity3d.player.UnityPlayer.currentActivity, "
+			+ "com.example.game.share, java.io.File(" + path + ")))\n", Said());
 		WWW png = new WWW("file:" + path);
 		Until(() => png.isDone);
 		Assert.Equal(ImageComposer.instance.GetImage().GetPixels(), png.texture.GetPixels());

@@ -1,17 +1,19 @@
 // Stand-in for the engine's Android Java bridge: each object records the calls made on it (a call
 // returns the object itself, as Intent's setters do); a static field reads as its class and name.
-// The activity's startActivity prints the intent it got.
+// The activity's startActivity prints the intent it got. Dispose has nothing to release here.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public class AndroidJavaObject {
+	public class AndroidJavaObject : IDisposable {
 		protected string className;
 		public List<string> calls = new List<string>();
 
 		public AndroidJavaObject(string className, params object[] args) {
-			this.className = className;
+			this.className = args.Length > 0 ? className + "(" + string.Join(", ", args) + ")" : className;
 		}
+
+		public void Dispose() { }
 
 		public T Call<T>(string methodName, params object[] args) {
 			calls.Add(methodName + "(" + string.Join(", ", args) + ")");
@@ -24,7 +26,7 @@ namespace UnityEngine {
 		}
 
 		public override string ToString() {
-			return className + " " + string.Join(" ", calls);
+			return (className + " " + string.Join(" ", calls)).TrimEnd();
 		}
 	}
 

@@ -58,6 +58,7 @@ namespace UnityEngine {
 	public static class Application {
 		static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game");
 		public static bool isPlaying = true, isEditor;
+		public static string identifier = "com.example.game";
 
 		public static string persistentDataPath {
 			get { Directory.CreateDirectory(dataPath); return dataPath; }
