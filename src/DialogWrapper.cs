@@ -14,7 +14,7 @@ public class DialogWrapper
 
 	static DialogWrapper()
 	{
-    EtceteraAndroidManager.alertButtonClickedEvent += HandlealertButtonClickedEvent;
+    EtceteraAndroidManager.alertButtonClickedEvent += HandleAlertButtonClickedEvent;
     EtceteraAndroidManager.askForReviewDontAskAgainEvent += () => { dontRate = true; };
     EtceteraAndroidManager.askForReviewWillOpenMarketEvent += () => { BackBone.rated = true; };
     EtceteraAndroid.setAlertDialogTheme(5);
@@ -38,11 +38,11 @@ public class DialogWrapper
   /// The native event returns the button label, so the index is found by matching the label; two
   /// identical labels would both map to the first.
   /// </summary>
-  static void HandlealertButtonClickedEvent(string obj)
+  static void HandleAlertButtonClickedEvent(string label)
   {
     for (int i = 0; i < buttons.Length; i++)
     {
-      if (buttons[i] == obj)
+      if (buttons[i] == label)
       {
         if (handler != null)
           handler(i);

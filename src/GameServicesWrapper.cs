@@ -20,7 +20,7 @@ public class GameServicesWrapper
 
 		PlayGameServices.setWelcomeBackToastSettings(GPGToastPlacement.TOP, 0);
 
-		GPGManager.authenticationSucceededEvent += (obj) =>
+		GPGManager.authenticationSucceededEvent += (playerId) =>
 		{
 			if (OnConnected != null)
 			{
@@ -28,7 +28,7 @@ public class GameServicesWrapper
 			}
 		};
 
-		GPGManager.authenticationFailedEvent += (obj) =>
+		GPGManager.authenticationFailedEvent += (error) =>
 		{
 			if (OnConnected != null)
 			{
