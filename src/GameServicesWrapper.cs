@@ -96,7 +96,7 @@ public class GameServicesWrapper
 	public static void ReportScore(string id, int score)
 	{
 		if (PlayGameServices.isSignedIn())			
-					PlayGameServices.submitScore(id, (long)score, string.Empty);
+			PlayGameServices.submitScore(id, score, string.Empty);
 	}
 
 	/// <summary>
