@@ -6,12 +6,11 @@ namespace Spine {
 		static string Xor (string s) {
 			string key = "ENCRYPTION_KEY_PLACEHOLDER";
 
-			string src = s;
 			string dest = string.Empty;
 			int i = 0;
-			while(i < src.Length) {
-				for(int j=0; j<key.Length && i < src.Length; j++, i++) {
-					dest += (char)(src[i] ^ key[j]);
+			while(i < s.Length) {
+				for(int j=0; j<key.Length && i < s.Length; j++, i++) {
+					dest += (char)(s[i] ^ key[j]);
 				}
 			}
 			return dest;
@@ -21,8 +20,7 @@ namespace Spine {
 			if(s == string.Empty) return string.Empty;
 			try {
 				byte[] bytesToDecode = Convert.FromBase64String(s); 
-				string returnValue = System.Text.Encoding.UTF8.GetString(bytesToDecode);
-				return Xor(returnValue);
+				return Xor(Encoding.UTF8.GetString(bytesToDecode));
 			}
 			catch {
 				return string.Empty;
@@ -31,8 +29,7 @@ namespace Spine {
 
 		public static string Encrypt (string s) {
 			if(s == string.Empty) return string.Empty;
-			string v2 = Xor(s);
-			byte[] bytesEncode = Encoding.UTF8.GetBytes(v2);
+			byte[] bytesEncode = Encoding.UTF8.GetBytes(Xor(s));
 			return Convert.ToBase64String(bytesEncode);
 		}
 	}
