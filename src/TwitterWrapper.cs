@@ -41,8 +41,8 @@ public class TwitterWrapper
     // Another app may read the private file only through a content URI that the intent grants it
     // (a file URI makes startActivity throw); Plugins/Android/Share.androidlib declares the provider.
     using AndroidJavaObject file = new AndroidJavaObject("java.io.File", Application.persistentDataPath + "/tweet_image.png");
-    using AndroidJavaClass uriClass = new AndroidJavaClass("androidx.core.content.FileProvider");
-    using AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, Application.identifier + ".share", file);
+    using AndroidJavaClass fileProviderClass = new AndroidJavaClass("androidx.core.content.FileProvider");
+    using AndroidJavaObject uriObject = fileProviderClass.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, Application.identifier + ".share", file);
     intentObject.Call<AndroidJavaObject>("addFlags", 1); // Intent.FLAG_GRANT_READ_URI_PERMISSION
 
     intentObject.Call<AndroidJavaObject>("setType", "*/*");
