@@ -152,9 +152,6 @@ public class AdManager : MonoBehaviour
       {
         HideBanner();
       }
-      else
-      {
-      }
     });
 	}
 
