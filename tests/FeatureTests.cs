@@ -5,7 +5,7 @@ using Spine;
 using UnityEngine;
 using Xunit;
 
-public class JobTests : GameTest {
+public class FeatureTests : GameTest {
 	[Fact]
 	public void BannerAtStartEverySixthShowAdAnInterstitialAndALateBannerHiddenAgain() {
 		Start();
