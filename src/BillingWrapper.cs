@@ -15,27 +15,27 @@ public class BillingWrapper
       });
     };
 
-    GoogleIABManager.purchaseSucceededEvent += (purchase) =>
+    GoogleIABManager.purchaseSucceededEvent += (obj) =>
     {
       // The purchase flag is stored per product id, so any product can be checked the same way
       // later.
-      EncryptedPlayerPrefs.SetInt("purchased_"+purchase.productId, 1);
-      handler(purchase.productId, true);
+      EncryptedPlayerPrefs.SetInt("purchased_"+obj.productId, 1);
+      handler(obj.productId, true);
     };
 
-    GoogleIABManager.purchaseFailedEvent += (error, response) =>
+    GoogleIABManager.purchaseFailedEvent += (arg1, arg2) =>
     {
       handler(null, false);
     };
 
     // Restores ads-off state on launch from products already owned; every owned product is marked
     // as purchased.
-    GoogleIABManager.queryInventorySucceededEvent += (purchases, skus) =>
+    GoogleIABManager.queryInventorySucceededEvent += (arg1, arg2) =>
     {
-      for (int i = 0; i < purchases.Count; i++)
+      for (int i = 0; i < arg1.Count; i++)
       {
-        EncryptedPlayerPrefs.SetInt("purchased_"+purchases[i].productId, 1);
-        if (purchases[i].productId == BackBone.settings.removeAds && !BackBone.adsDisabled)
+        EncryptedPlayerPrefs.SetInt("purchased_"+arg1[i].productId, 1);
+        if (arg1[i].productId == BackBone.settings.removeAds && !BackBone.adsDisabled)
           BackBone.adsDisabled = true;
       }
     };
